@@ -25,7 +25,7 @@ namespace VALRELIO.Services.FileExchange
             // encoding named in the declaration.
             var stream = new MemoryStream();
 
-            XmlWriter xmlWriter = XmlWriter.Create(stream, new XmlWriterSettings { OmitXmlDeclaration = omitXmlDeclaration, Encoding = Encoding.UTF8 });
+            XmlWriter xmlWriter = XmlWriter.Create(stream, new XmlWriterSettings { OmitXmlDeclaration = omitXmlDeclaration, Encoding = new UTF8Encoding(false) });
             var ns = new XmlSerializerNamespaces();
             // Adding an empty prefix and namespace stops the serializer writing the default xsi
             // and xsd namespace declarations.
