@@ -243,9 +243,8 @@ namespace VALRELIO.Services.FileExchange.DAL
                 info.RecordObjectType = Convert.ToInt32(dr["F_RECORD_OBJECT_TYPE"]);
                 info.PackageID = dr["F_PACKAGE_ID"].ToString();
                 // Makes a separate package lookup for every row read, so a list of N records
-                // issues N extra lookups. It throws if that lookup returns null for the package
-                // ID.
-                info.PackageName = VALRELIO.Services.FileExchange.Bll.FilePackage.GetSingleFilePackageByGuid(info.PackageID).PackageName;
+                // issues N extra lookups. A deleted package gives no title.
+                info.PackageName = VALRELIO.Services.FileExchange.Bll.FilePackage.GetSingleFilePackageByGuid(info.PackageID)?.PackageName;
                 info.FolderID = dr["F_FOLDER_ID"].ToString();
                 info.FolderName = dr["F_FOLDER_NAME"].ToString();
                 // Convert.ToInt64 throws on DBNull, so a record written without a file ID (for
