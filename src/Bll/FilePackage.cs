@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml;
-using VALRELIO.Runtime.Biz.DataServices;
 using VALRELIO.Runtime.Core;
 using VALRELIO.Runtime.Core.Transactions;
 using VALRELIO.Services.FileExchange.DAL;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using VALRELIO.Services.FileExchange.DAL;
 using VALRELIO.Runtime.Core;
-using VALRELIO.Runtime.Biz.DataServices;
 
 namespace VALRELIO.Services.FileExchange.Bll
 {

@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Xml;
-using VALRELIO.Runtime.Biz.DataServices;
 using VALRELIO.Runtime.Core.Transactions;
 using VALRELIO.Runtime.Core;
 using VALRELIO.Services.FileExchange.DAL;
-using VALRELIO.Runtime.Core.Globalization;
 
 namespace VALRELIO.Services.FileExchange.Bll
 {

@@ -3,10 +3,6 @@ using VALRELIO.Services.FileExchange;
 using VALRELIO.Org.Entities;
 using VALRELIO.Org.Services;
 using VALRELIO.Runtime.Biz.Service;
-using VALRELIO.Org.Permissions;
-using VALRELIO.Org.Permissions.Validation;
-using VALRELIO.Org.Biz;
-using VALRELIO.Runtime.Common;
 
 namespace VALRELIO.Services.FileExchange.Bll
 {

@@ -111,7 +111,7 @@ namespace VALRELIO.Services.FileExchange.DAL
             List<FolderInfo> list;
             // The reader callback fills one FolderInfo per row. An unknown package yields whatever
             // the DB helper returns for no rows.
-            list = DB.ExecuteAndGetInstanceList(SELECT_LIST_BY_PACKAGEID,
+            list = DB.ExecuteAndGetInstanceList<FolderInfo>(SELECT_LIST_BY_PACKAGEID,
                     GetInfoByReader,
                     p =>
                     {
@@ -126,7 +126,7 @@ namespace VALRELIO.Services.FileExchange.DAL
             FolderInfo info;
             // The folder ID is the only filter, so the result does not depend on which package the
             // folder belongs to.
-            info = DB.ExecuteAndGetInstance(SELECT_SINGLE_FOLDER,
+            info = DB.ExecuteAndGetInstance<FolderInfo>(SELECT_SINGLE_FOLDER,
                     GetInfoByReader,
                     p =>
                     {
@@ -143,7 +143,7 @@ namespace VALRELIO.Services.FileExchange.DAL
             // Both the parent ID and the package ID must match. Per FolderInfo, top-level folders
             // use the package GUID as their parent ID, so passing the package ID twice lists the
             // root folders.
-            list = DB.ExecuteAndGetInstanceList(SELECT_FOLDER_LIST_BY_PARENTGUID,
+            list = DB.ExecuteAndGetInstanceList<FolderInfo>(SELECT_FOLDER_LIST_BY_PARENTGUID,
                     GetInfoByReader,
                     p =>
                     {
