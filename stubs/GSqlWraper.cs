@@ -37,7 +37,7 @@ namespace VALRELIO.Services.GSqlWraper
             }
         }
 
-        public static string ConnectionString
+        private static string ConnectionString
         {
             get { return Environment.GetEnvironmentVariable("FILEEXCHANGE_CONNECTION") ?? "Data Source=FileExchange.db"; }
         }

@@ -32,7 +32,7 @@ namespace VALRELIO.Org.Services
     /// <summary>
     /// The users of a department (F_ORG_TYPE 2) or a role (F_ORG_TYPE 3), as T_ORG_MEMBER lists them.
     /// </summary>
-    public class OrgObjectService : IOrgObjectService
+    internal class OrgObjectService : IOrgObjectService
     {
         private const string SELECT_MEMBERS =
             "SELECT F_USER_ID FROM T_ORG_MEMBER WHERE F_ORG_TYPE=:F_ORG_TYPE AND F_ORG_ID=:F_ORG_ID ORDER BY F_USER_ID";
