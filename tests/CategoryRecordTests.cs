@@ -164,12 +164,16 @@ namespace VALRELIO.Services.FileExchange.Tests
         }
 
         [Fact]
-        public void RecordBatchThatIsNotXmlStoresNothing()
+        public void RecordBatchThatFailsStoresNothing()
         {
             string id = Send(NewPackage("Reports", Users("101")));
 
             Assert.Equal(0, Records.SendPackageOperateRecord("not xml"));
             Assert.Equal(0, Records.RecordPackageDeleteBySender("<records><record id=\"x\""));
+            // A good record followed by one whose type is not a number.
+            string halfBad = RecordXml(id, 101, 3, 0).Replace("recordObjectType=\"0\"", "recordObjectType=\"x\"");
+            Assert.Equal(0, Records.SendPackageOperateRecord(halfBad));
+            Assert.Equal(0, Records.RecordPackageDeleteBySender(halfBad));
 
             Assert.Empty(Records.GetPackageOperateRecord(id));
             Assert.Equal(new[] { "Reports" }, Inbox(101));

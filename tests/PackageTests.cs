@@ -43,6 +43,17 @@ namespace VALRELIO.Services.FileExchange.Tests
         }
 
         [Fact]
+        public void PackageWithOnlyAnEmptyFolderIsReportedSent()
+        {
+            FilePackageInfo package = NewPackage("Reports", Users("101"));
+            package.packageContent = new PackageContent { FolderList = new List<FolderInfo> { new FolderInfo { FolderName = "Empty" } } };
+
+            Send(package);
+
+            Assert.Equal(new[] { "Reports" }, Inbox(101));
+        }
+
+        [Fact]
         public void RoleAndUserTargetsReachTheirUsersOnly()
         {
             AddMember(OrgObjectType.Role, 5, 301);

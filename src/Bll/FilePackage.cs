@@ -134,15 +134,15 @@ namespace VALRELIO.Services.FileExchange.Bll
 
                     if (filePackage.TargetList != null)
                     {
-                        result = SavefilePackageTarget(filePackage.TargetList, filePackage.PackageID);
+                        SavefilePackageTarget(filePackage.TargetList, filePackage.PackageID);
                     }
                     if (filePackage.packageContent.FolderList != null)
                     {
-                        result = SaveFolderAndFile(filePackage.packageContent.FolderList, filePackage.PackageID, rootFolderID);
+                        SaveFolderAndFile(filePackage.packageContent.FolderList, filePackage.PackageID, rootFolderID);
                     }
                     if (filePackage.packageContent.RootFileList != null)
                     {
-                        result = SaveFile(filePackage.packageContent.RootFileList, filePackage.PackageID, rootFolderID);
+                        SaveFile(filePackage.packageContent.RootFileList, filePackage.PackageID, rootFolderID);
                     }
                     scope.Complete();
                 }

@@ -114,7 +114,10 @@ namespace VALRELIO.Services.FileExchange.Bll
             result = Update(target);
             FilePackageTargetUsers users = new FilePackageTargetUsers();
             //修改传输目标对象用户表
-            result = TrustPlatUsers.ModifyTargetUsersBySender(type, packageID, targetID, changeUserID);
+            if (result > 0)
+            {
+                result = TrustPlatUsers.ModifyTargetUsersBySender(type, packageID, targetID, changeUserID);
+            }
             return result;
         }
         /// <summary>

@@ -189,6 +189,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                     catch
                     {
                         scope.Dispose();
+                        result = 0;
                     }
                 }
             }
@@ -266,6 +267,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                     catch
                     {
                         scope.Dispose();
+                        result = 0;
                     }
                 }
             }
