@@ -30,8 +30,8 @@ namespace VALRELIO.Services.FileExchange
             // Adding an empty prefix and namespace stops the serializer writing the default xsi
             // and xsd namespace declarations.
             ns.Add(String.Empty, String.Empty);
-            var xslz = new XmlSerializer(typeof (T));
-            xslz.Serialize(xmlWriter, obj, ns);
+            var serializer = new XmlSerializer(typeof (T));
+            serializer.Serialize(xmlWriter, obj, ns);
 
             // The bytes are read without flushing or closing the writer first, so output still
             // held in the writer's buffer may be missing.
@@ -46,8 +46,8 @@ namespace VALRELIO.Services.FileExchange
                 var ns = new XmlSerializerNamespaces();
                 if (removeDefaultNamespace)
                     ns.Add(String.Empty, String.Empty);
-                var xslz = new XmlSerializer(typeof(T));
-                xslz.Serialize(xmlWriter, obj, ns);
+                var serializer = new XmlSerializer(typeof(T));
+                serializer.Serialize(xmlWriter, obj, ns);
             }
         }
 

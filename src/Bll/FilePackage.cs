@@ -338,7 +338,7 @@ namespace VALRELIO.Services.FileExchange.Bll
             {
                 foreach (FolderInfo info in folderList)
                 {
-                    info.SubFolderList = GetSubGetFilePackageFolder(packageID, info.FolderID);
+                    info.SubFolderList = GetSubFilePackageFolder(packageID, info.FolderID);
                     info.FileList = GetFilePackageFile(packageID, info.FolderID);
                 }
             }
@@ -351,13 +351,13 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <param name="packageID">传输包Guid</param>
         /// <param name="parentGuid">文件夹Guid</param>
         /// <returns>成功则返回文件夹集合，反之亦然</returns> 
-        public static List<FolderInfo> GetSubGetFilePackageFolder(string packageID, string parentGuid)
+        public static List<FolderInfo> GetSubFilePackageFolder(string packageID, string parentGuid)
         {
             Folder folder = new Folder();
             List<FolderInfo> folderList = folder.GetFolderListByParentID(packageID, parentGuid);
             foreach (FolderInfo info in folderList)
             {
-                info.SubFolderList = GetSubGetFilePackageFolder(packageID, info.FolderID);
+                info.SubFolderList = GetSubFilePackageFolder(packageID, info.FolderID);
                 info.FileList = GetFilePackageFile(packageID, info.FolderID);
             }
             return folderList;
@@ -454,7 +454,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                     if (!String.IsNullOrEmpty(folderInfo.PackageID))
                     {
                         folderInfo.FileList = GetFilePackageFile(folderInfo.PackageID, folderID);
-                        folderInfo.SubFolderList = GetSubGetFilePackageFolder(folderInfo.PackageID, folderID);
+                        folderInfo.SubFolderList = GetSubFilePackageFolder(folderInfo.PackageID, folderID);
                     }
                 }
             }

@@ -125,11 +125,11 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <param name="flag3">文件包标志</param>
         /// <param name="categoryID">目录Guid</param>
         /// <param name="categoryName">目录名称</param>
-        /// <param name="cateporyDesc">cateporyDesc</param>
+        /// <param name="categoryDesc">categoryDesc</param>
         /// <param name="parentCategoryID">父目录Guid</param> 
         /// <param name="dispOrder">dispOrder</param>
         /// <returns>大于0为成功，反之亦然</returns> 
-        public static int AddAppPackageCategory(string appID, long userID, string flag1, string flag2, string flag3, string categoryID, string categoryName, string cateporyDesc, string parentCategoryID, int dispOrder)
+        public static int AddAppPackageCategory(string appID, long userID, string flag1, string flag2, string flag3, string categoryID, string categoryName, string categoryDesc, string parentCategoryID, int dispOrder)
         {
             FilePackageCategoryInfo catg = new FilePackageCategoryInfo();
             catg.PackageCatgID = categoryID;
@@ -144,7 +144,7 @@ namespace VALRELIO.Services.FileExchange.Bll
             }
             catg.UserID = userID;
             catg.AppID = appID;
-            catg.Desc = cateporyDesc;
+            catg.Desc = categoryDesc;
             catg.AppCustomFlag = flag1;
             catg.AppCustomFlag2 = flag2;
             catg.AppCustomFlag3 = flag3;

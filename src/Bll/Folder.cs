@@ -8,7 +8,7 @@ namespace VALRELIO.Services.FileExchange.Bll
     /// </summary>
     public class Folder
     {
-        private VALRELIO.Services.FileExchange.DAL.Folder RecordDal = new VALRELIO.Services.FileExchange.DAL.Folder();
+        private VALRELIO.Services.FileExchange.DAL.Folder FolderDal = new VALRELIO.Services.FileExchange.DAL.Folder();
         /// <summary>
         /// 插入文件夹对象
         /// </summary>
@@ -16,7 +16,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>影响的行数</returns>
         public int Insert(FolderInfo info)
         {
-            return RecordDal.Insert(info);
+            return FolderDal.Insert(info);
         }
         /// <summary>
         /// 根据文件夹Guid删除文件夹对象（根据业务规则，删除只会将XPath置空）
@@ -25,7 +25,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>影响的行数</returns>
         public int Delete(string folderID)
         {
-            return RecordDal.Delete(folderID);
+            return FolderDal.Delete(folderID);
         }
         /// <summary>
         /// 更新文件夹
@@ -34,7 +34,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>影响的行数</returns>
         public int Update(FolderInfo info)
         {
-            return RecordDal.Update(info);
+            return FolderDal.Update(info);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>文件夹对象集合(无级联内容)</returns>
         public List<FolderInfo> GetFolderListByPackageID(string packageID)
         {
-            return RecordDal.GetFolderListByPackageID(packageID);
+            return FolderDal.GetFolderListByPackageID(packageID);
         }
 
         /// <summary>
@@ -54,7 +54,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>文件夹对象</returns>
         public FolderInfo GetSingleFolder(string folderID)
         {
-            return RecordDal.GetSingleFolder(folderID);
+            return FolderDal.GetSingleFolder(folderID);
         }
 
         /// <summary>
@@ -65,7 +65,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         /// <returns>返回集合（无级联内容）</returns>
         public List<FolderInfo> GetFolderListByParentID(string packageID, string parentGuid)
         {
-            return RecordDal.GetFolderListByParentID(packageID, parentGuid);
+            return FolderDal.GetFolderListByParentID(packageID, parentGuid);
         }
     }
 }

@@ -93,9 +93,9 @@ namespace VALRELIO.Services.FileExchange.Bll
             QueryUser[] users = ServiceFactory.GetService<IOrgObjectService>().GetUserListByDeptId(orgID);
 
             // An empty department leaves num at 0, the same as an insert failure.
-            foreach (QueryUser userrole in users)
+            foreach (QueryUser user in users)
             {
-                num = SaveTargetUsers(packageID, targetID, userrole.UserId);
+                num = SaveTargetUsers(packageID, targetID, user.UserId);
             }
             return num;
         }
@@ -131,8 +131,8 @@ namespace VALRELIO.Services.FileExchange.Bll
             userinfo.ReceiveStatus = 1;
             userinfo.TargetID = targetID;
             userinfo.UserID = userID;
-            FilePackageTargetUsers files = new FilePackageTargetUsers();
-            return files.InsertTargetUsers(userinfo);
+            FilePackageTargetUsers targetUsers = new FilePackageTargetUsers();
+            return targetUsers.InsertTargetUsers(userinfo);
         }
         /// <summary>
         /// 主送方修改接收方的状态(删除接收和拒绝接收)
@@ -147,18 +147,18 @@ namespace VALRELIO.Services.FileExchange.Bll
                 foreach (string userid in trustUsers.Split(','))
                 {
                     long userID = Convert.ToInt64(userid.ToString());
-                    FilePackageTargetUsers files = new FilePackageTargetUsers();
+                    FilePackageTargetUsers targetUsers = new FilePackageTargetUsers();
                     // Type 1 deletes the recipient row, type 2 saves it again as a new row; any
                     // other type does nothing and returns 0.
                     if (type == 1)
                     {
                         // The package is read again for every user in the list.
-                        FilePackageInfo fileinfo = FilePackage.GetSingleFilePackageByGuid(packageID);
+                        FilePackageInfo filePackage = FilePackage.GetSingleFilePackageByGuid(packageID);
 
-                        num = files.DeleteTargetUsers(targetID, userID);
+                        num = targetUsers.DeleteTargetUsers(targetID, userID);
                         // The receiver's delete action is only recorded when the package exists
                         // and has no category ID.
-                        if (fileinfo != null && String.IsNullOrEmpty(fileinfo.PackageCatgID))
+                        if (filePackage != null && String.IsNullOrEmpty(filePackage.PackageCatgID))
                         {
                             //发送方文件包删除时,导出接收方的删除接收动作
                             FileRecord.RecordDeleteOrRefuseOrDownloadByReceiver(packageID);

@@ -95,11 +95,11 @@ namespace VALRELIO.Services.FileExchange.DAL
          "T_FEX_FILE where F_FOLDER_ID=:F_FOLDER_ID";
             // Rows are mapped by GetInfoByReader; no match gives whatever list the DB helper
             // returns for zero rows.
-            var mdd = DB.ExecuteAndGetInstanceList<FileInfo>(strSql, GetInfoByReader, p =>
+            var list = DB.ExecuteAndGetInstanceList<FileInfo>(strSql, GetInfoByReader, p =>
             {
                 p.AddWithValue("F_FOLDER_ID", DbType.String, folderID);
             });
-            return mdd;
+            return list;
         }
 
         /// <summary>
@@ -114,12 +114,12 @@ namespace VALRELIO.Services.FileExchange.DAL
                 "F_FILE_SIZE,F_VIEW_GUID,F_EDIT_GUID,F_PACKAGE_ID,F_FOLDER_ID" +
                 " FROM " +
          "T_FEX_FILE where F_FOLDER_ID=:F_FOLDER_ID AND F_PACKAGE_ID=:F_PACKAGE_ID";
-            var mdd = DB.ExecuteAndGetInstanceList<FileInfo>(strSql, GetInfoByReader, p =>
+            var list = DB.ExecuteAndGetInstanceList<FileInfo>(strSql, GetInfoByReader, p =>
             {
                 p.AddWithValue("F_FOLDER_ID", DbType.String, folderID);
                 p.AddWithValue("F_PACKAGE_ID", DbType.String, packageID);
             });
-            return mdd;
+            return list;
         }
         /// <summary>
         /// 获取文件
@@ -136,12 +136,12 @@ namespace VALRELIO.Services.FileExchange.DAL
                 "  FROM " +
          "T_FEX_FILE where F_FILE_ID=:F_FILE_ID AND F_PACKAGE_ID=:F_PACKAGE_ID";
             // Lookup by file ID plus package ID; the same file may sit in several packages.
-            var mdd = DB.ExecuteAndGetInstance<FileInfo>(strSql, GetInfoByReader, p =>
+            var info = DB.ExecuteAndGetInstance<FileInfo>(strSql, GetInfoByReader, p =>
             {
                 p.AddWithValue("F_FILE_ID", DbType.Int64, fileID);
                 p.AddWithValue("F_PACKAGE_ID", DbType.String, packageID);
             });
-            return mdd;
+            return info;
 
         }
 

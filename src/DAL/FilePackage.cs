@@ -176,11 +176,11 @@ namespace VALRELIO.Services.FileExchange.DAL
         {
             string strSql = "SELECT F_PACKAGE_ID,F_PACKAGE_NAME,F_APP_ID,F_PACKAGE_CATG_ID,F_FOLDER_COUNT,F_FILE_TOTAL_SIZE,F_FILE_COUNT,F_STATUS,F_UPLOAD_TIME,F_EXPIRED_AUTO_DELETE,F_EXPIRED_TIME,F_DELETE_TIME,F_DOWNLOAD_ALL_TIME,F_TARGET_USER_COUNT,F_SOURCE_UPLOAD_TIME,F_SOURCE_UPLOAD_IP,F_SOURCE_UPLOAD_IPV6,F_SOURCE_PLAT_ID,F_SOURCE_UPLOAD_USER_ID,F_SOURCE_UPLOAD_USER_CODE,F_SOURCE_UPLOAD_USER_NAME,F_SOURCE_ORG_ID,F_SOURCE_ORG_TYPE,F_SOURCE_ORG_NAME,F_DELETE_FLAG FROM T_FEX_PACKAGE " +
                  "  WHERE F_PACKAGE_CATG_ID=:F_PACKAGE_CATG_ID AND F_DELETE_FLAG=" + 0;
-            var List = DB.ExecuteAndGetInstanceList<FilePackageInfo>(strSql, GetInfoByReader, p =>
+            var list = DB.ExecuteAndGetInstanceList<FilePackageInfo>(strSql, GetInfoByReader, p =>
             {
                 p.AddWithValue("F_PACKAGE_CATG_ID", DbType.String, packageCatgID);
             });
-            return List;
+            return list;
         }
 
         public FilePackageInfo GetSingleFilePackageByGuid(string packageID)
