@@ -69,7 +69,7 @@ namespace VALRELIO.Services.FileExchange.Bll
         public int ResetOrDeleteTargetUsersBySender(int type, string targetID, FilePackageTargetInfo info)
         {
             int result = 0;
-            if (type == 1)
+            if (type == (int)SenderOperateType.Delete)
             {
                 FilePackageInfo filePackage = FilePackage.GetSingleFilePackageByGuid(info.PackageID);
                 result = Delete(targetID);
@@ -78,12 +78,12 @@ namespace VALRELIO.Services.FileExchange.Bll
                     FileRecord.RecordDeleteOrRefuseOrDownloadByReceiver(info.PackageID);
                 }
             }
-            else if (type == 2)
+            else if (type == (int)SenderOperateType.Reset)
             {
                 result = Delete(targetID);
                 result = AddFilePackageTarget(info);
             }
-            else if (type == 3)
+            else if (type == (int)SenderOperateType.Add)
             {
                 result = AddFilePackageTarget(info);
             }

@@ -70,16 +70,16 @@ namespace VALRELIO.Services.FileExchange.Bll
             int num = 0;
             // 1 saves orgID itself as a user, 2 expands a department, 3 expands a role; any other
             // value saves nothing and returns 0.
-            if (orgType == 1)
+            if (orgType == (int)OrgObjectType.User)
             {
 
                 num = SaveTargetUsers(packageID, targetID, orgID);
             }
-            else if (orgType == 2)
+            else if (orgType == (int)OrgObjectType.Dept)
             {
                 num = SaveDeptTargetUsers(packageID, targetID, orgID);
             }
-            else if (orgType == 3)
+            else if (orgType == (int)OrgObjectType.Role)
             {
                 num = SaveRoleTargetUsers(packageID, targetID, orgID);
             }
@@ -128,7 +128,7 @@ namespace VALRELIO.Services.FileExchange.Bll
             userinfo.ID = Guid.NewGuid().ToString();
             userinfo.PackageID = packageID;
             // New recipients always start with ReceiveStatus 1.
-            userinfo.ReceiveStatus = 1;
+            userinfo.ReceiveStatus = (int)ReceiveStatus.Unfinished;
             userinfo.TargetID = targetID;
             userinfo.UserID = userID;
             FilePackageTargetUsers targetUsers = new FilePackageTargetUsers();
@@ -150,7 +150,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                     FilePackageTargetUsers targetUsers = new FilePackageTargetUsers();
                     // Type 1 deletes the recipient row, type 2 saves it again as a new row; any
                     // other type does nothing and returns 0.
-                    if (type == 1)
+                    if (type == (int)SenderEditType.Delete)
                     {
                         // The package is read again for every user in the list.
                         FilePackageInfo filePackage = FilePackage.GetSingleFilePackageByGuid(packageID);
@@ -164,7 +164,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                             FileRecord.RecordDeleteOrRefuseOrDownloadByReceiver(packageID);
                         }
                     }
-                    else if (type == 2)
+                    else if (type == (int)SenderEditType.Add)
                     {
                         num = SaveTargetUsers(packageID, targetID, userID);
                     }

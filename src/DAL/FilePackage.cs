@@ -31,7 +31,7 @@ namespace VALRELIO.Services.FileExchange.DAL
                 p.AddWithValue("F_FILE_COUNT", DbType.Int32, info.FileCount);
                 // A new package always starts at status 1, whatever info.Status holds, so it is
                 // visible in recipients' inboxes at once.
-                p.AddWithValue("F_STATUS", DbType.Int32, 1);
+                p.AddWithValue("F_STATUS", DbType.Int32, PackageStatus.Normal);
                 p.AddWithValue("F_UPLOAD_TIME", DbType.DateTime, GetDateTimeFormat(info.UploadTime));
                 p.AddWithValue("F_EXPIRED_AUTO_DELETE", DbType.Int32, info.ExpiredAutoDelete);
                 p.AddWithValue("F_EXPIRED_TIME", DbType.DateTime, GetDateTimeFormat(info.ExpiredTime));
@@ -141,7 +141,7 @@ namespace VALRELIO.Services.FileExchange.DAL
                 p.AddWithValue("F_FILE_COUNT", DbType.Int32, info.FileCount);
                 // Update also forces status 1 and the undeleted flag, so saving a cancelled or
                 // expired package through this method restores it.
-                p.AddWithValue("F_STATUS", DbType.Int32, 1);
+                p.AddWithValue("F_STATUS", DbType.Int32, PackageStatus.Normal);
                 p.AddWithValue("F_UPLOAD_TIME", DbType.DateTime, GetDateTimeFormat(info.UploadTime));
                 p.AddWithValue("F_EXPIRED_AUTO_DELETE", DbType.Int32, info.ExpiredAutoDelete);
                 p.AddWithValue("F_EXPIRED_TIME", DbType.DateTime, GetDateTimeFormat(info.ExpiredTime));
