@@ -276,8 +276,6 @@ namespace VALRELIO.Services.FileExchange.Bll
 
                     filePackage.TargetList = GetFilePackageTarget(filePackage.PackageID);
                     PackageContent packageContent = new PackageContent();
-                    packageContent.FolderList = new List<FolderInfo>();
-                    packageContent.RootFileList = new List<FileInfo>();
                     packageContent.FolderList = GetFilePackageFolder(filePackage.PackageID, rootFolderID, listAllContent);
                     packageContent.RootFileList = GetFilePackageFile(filePackage.PackageID, rootFolderID);
                     filePackage.packageContent = packageContent;
@@ -302,8 +300,6 @@ namespace VALRELIO.Services.FileExchange.Bll
 
                     filePackage.TargetList = GetFilePackageTarget(filePackage.PackageID);
                     PackageContent packageContent = new PackageContent();
-                    packageContent.FolderList = new List<FolderInfo>();
-                    packageContent.RootFileList = new List<FileInfo>();
                     packageContent.FolderList = GetFilePackageFolder(filePackage.PackageID, rootFolderID, listAllContent);
                     packageContent.RootFileList = GetFilePackageFile(filePackage.PackageID, rootFolderID);
                     filePackage.packageContent = packageContent;
@@ -393,8 +389,6 @@ namespace VALRELIO.Services.FileExchange.Bll
                 {
                     filePackage.TargetList = GetFilePackageTarget(filePackage.PackageID);
                     PackageContent packageContent = new PackageContent();
-                    packageContent.FolderList = new List<FolderInfo>();
-                    packageContent.RootFileList = new List<FileInfo>();
                     packageContent.FolderList = GetFilePackageFolder(filePackage.PackageID, rootFolderID, listAllContent);
                     packageContent.RootFileList = GetFilePackageFile(filePackage.PackageID, rootFolderID);
                     filePackage.packageContent = packageContent;
@@ -417,8 +411,6 @@ namespace VALRELIO.Services.FileExchange.Bll
                 string rootFolderID = "root";
                 filePackage.TargetList = GetFilePackageTarget(packageID);
                 PackageContent packageContent = new PackageContent();
-                packageContent.FolderList = new List<FolderInfo>();
-                packageContent.RootFileList = new List<FileInfo>();
                 packageContent.FolderList = GetFilePackageFolder(packageID, rootFolderID, listAllContent);
                 packageContent.RootFileList = GetFilePackageFile(packageID, rootFolderID);
                 filePackage.packageContent = packageContent;

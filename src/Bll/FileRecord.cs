@@ -56,12 +56,11 @@ namespace VALRELIO.Services.FileExchange.Bll
             File file = new File();
             FileInfo fileInfo = file.GetSingleFile(fileID, packageID);
             List<FileRecordInfo> fileRecordList = new List<FileRecordInfo>();
-            List<FileRecordInfo> folderRecordList = new List<FileRecordInfo>();
             if (fileInfo != null)
             {
                 if (fileInfo.FolderID != "root")
                 {
-                    folderRecordList = GetFolderOperateRecord(packageID, fileInfo.FolderID);
+                    List<FileRecordInfo> folderRecordList = GetFolderOperateRecord(packageID, fileInfo.FolderID);
                     fileRecordList.AddRange(folderRecordList);
                 }
                 else
@@ -73,8 +72,7 @@ namespace VALRELIO.Services.FileExchange.Bll
             {
                 fileRecordList = RecordDal.GetSinglePackageOperateRecord(packageID);
             }
-            List<FileRecordInfo> fileRecords = new List<FileRecordInfo>();
-            fileRecords = RecordDal.GetFileOperateRecord(packageID, fileID);
+            List<FileRecordInfo> fileRecords = RecordDal.GetFileOperateRecord(packageID, fileID);
             fileRecordList.AddRange(fileRecords);
             return fileRecordList;
         }
@@ -110,12 +108,10 @@ namespace VALRELIO.Services.FileExchange.Bll
             System.Collections.ArrayList arrList = new System.Collections.ArrayList();
             GetFolderArrList(folderID, ref arrList);
             arrList.Reverse();
-            List<FileRecordInfo> folderRecordList = new List<FileRecordInfo>();
-            folderRecordList = RecordDal.GetSinglePackageOperateRecord(packageID);
-            List<FileRecordInfo> fileRecordList = new List<FileRecordInfo>();
+            List<FileRecordInfo> folderRecordList = RecordDal.GetSinglePackageOperateRecord(packageID);
             foreach (Object str in arrList)
             {
-                fileRecordList = RecordDal.GetFolderOperateRecord(packageID, str.ToString());
+                List<FileRecordInfo> fileRecordList = RecordDal.GetFolderOperateRecord(packageID, str.ToString());
                 folderRecordList.AddRange(fileRecordList);
             }
             return folderRecordList;

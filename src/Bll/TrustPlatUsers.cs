@@ -55,7 +55,7 @@ namespace VALRELIO.Services.FileExchange.Bll
                 // before it stay written.
                 foreach (string userid in trustUsers.Split(','))
                 {
-                    long userID = Convert.ToInt64(userid.ToString());
+                    long userID = Convert.ToInt64(userid);
                     // Each call overwrites num, so a failure on an earlier user is hidden if the
                     // last one succeeds.
                     num = SaveTargetUsers(packageID, targetID, userID);
@@ -146,7 +146,7 @@ namespace VALRELIO.Services.FileExchange.Bll
             {
                 foreach (string userid in trustUsers.Split(','))
                 {
-                    long userID = Convert.ToInt64(userid.ToString());
+                    long userID = Convert.ToInt64(userid);
                     FilePackageTargetUsers targetUsers = new FilePackageTargetUsers();
                     // Type 1 deletes the recipient row, type 2 saves it again as a new row; any
                     // other type does nothing and returns 0.
