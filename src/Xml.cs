@@ -33,8 +33,8 @@ namespace VALRELIO.Services.FileExchange
             var serializer = new XmlSerializer(typeof (T));
             serializer.Serialize(xmlWriter, obj, ns);
 
-            // The bytes are read without flushing or closing the writer first, so output still
-            // held in the writer's buffer may be missing.
+            // The serializer flushes the writer before it returns, so the stream already holds
+            // the whole document when its bytes are read.
             return Encoding.UTF8.GetString(stream.ToArray());
         }
 
